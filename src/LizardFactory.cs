@@ -83,10 +83,9 @@ namespace Randomizer
                     {
                         options.Add((int)field.GetValue(conf));
                     }
-                    // The integer Range excludes its maximum, so with stock values 3 and 6 the
-                    // result is 3, 4 or 5, and the highest stock value never comes back unless all
-                    // are equal.
-                    field.SetValue(config, Random.Range(options.Min(), options.Max()));
+                    // The integer Range excludes its maximum, so one past the highest stock value
+                    // makes it inclusive: with stock values 3 and 6 the result is 3, 4, 5 or 6.
+                    field.SetValue(config, Random.Range(options.Min(), options.Max() + 1));
                     options.Clear();
                 }
                 else if (field.FieldType == typeof(bool))
