@@ -82,9 +82,8 @@ namespace Randomizer
             orig.Invoke(self, dt);
             if (self.devToolsActive)
             {
-                // GetKey is true on every frame the key is held, so holding y randomizes and
-                // rebuilds on each of those frames.
-                if (Input.GetKey("y"))
+                // GetKeyDown is true only on the frame y goes down, so one press randomizes once.
+                if (Input.GetKeyDown("y"))
                 {
                     if (self.session != null)
                     {

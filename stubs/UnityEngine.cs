@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: only the members the plug-in calls. The keyboard is a plain
-// set of held keys that the host side fills.
+// set of held keys that the host side fills, and ends each frame with NextFrame.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -42,10 +42,18 @@ namespace UnityEngine
     public static class Input
     {
         public static readonly HashSet<string> HeldKeys = new HashSet<string>();
+        private static readonly HashSet<string> heldLastFrame = new HashSet<string>();
 
-        public static bool GetKey(string name)
+        /// <summary>True only on the frame the key goes down.</summary>
+        public static bool GetKeyDown(string name)
         {
-            return HeldKeys.Contains(name);
+            return HeldKeys.Contains(name) && !heldLastFrame.Contains(name);
+        }
+
+        public static void NextFrame()
+        {
+            heldLastFrame.Clear();
+            heldLastFrame.UnionWith(HeldKeys);
         }
     }
 }

@@ -84,7 +84,7 @@ public class RandomizerTests
     }
 
     [Fact]
-    public void AFrameWithDevToolsAndYHeld_RandomizesAgain()
+    public void PressingYWithDevTools_RandomizesAgainOnce()
     {
         var manager = new ProcessManager();
         Switch(manager, LizardRandomizer.Mode.Existing);
@@ -95,10 +95,14 @@ public class RandomizerTests
             Assert.Equal(0, Passes(Capture(() => game.RawUpdate(1f / 40f))));
             game.devToolsActive = true;
             Assert.Equal(1, Passes(Capture(() => game.RawUpdate(1f / 40f))));
+            // Still held on the next frame: one press randomizes once.
+            Input.NextFrame();
+            Assert.Equal(0, Passes(Capture(() => game.RawUpdate(1f / 40f))));
         }
         finally
         {
             Input.HeldKeys.Remove("y");
+            Input.NextFrame();
         }
     }
 
