@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using BepInEx;
 using LizardCustomizer;
-using Randomizer;
 using UnityEngine;
 using static LizardCustomizer.DataManager;
 
