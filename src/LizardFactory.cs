@@ -4,7 +4,6 @@ using System.Reflection;
 using LizardCustomizer;
 using RWCustom;
 using UnityEngine;
-using Object = System.Object;
 using static LizardCustomizer.DataManager;
 
 
