@@ -122,7 +122,7 @@ namespace Randomizer
                     field.SetValue(config, Random.Range(1, 20));
                 }
 
-                if(field.Name.Equals("headSize") || field.Name.Equals("limbSize") || field.Name.Equals("bodyLengthFac") || field.Name.Equals(("bodySizeFac"))) //float with a  fixed range
+                if(field.Name.Equals("headSize") || field.Name.Equals("limbSize") || field.Name.Equals("bodyLengthFac") || field.Name.Equals("bodySizeFac")) //float with a  fixed range
                 {
                    field.SetValue(config, Random.Range(0f,4f));
                 }
@@ -202,7 +202,7 @@ namespace Randomizer
                     field.SetValue(config, Random.Range(1, 20));
                 }
 
-                if(field.Name.Equals("headSize") || field.Name.Equals("limbSize") || field.Name.Equals("bodyLengthFac") || field.Name.Equals(("bodySizeFac"))) //float with a  fixed range
+                if(field.Name.Equals("headSize") || field.Name.Equals("limbSize") || field.Name.Equals("bodyLengthFac") || field.Name.Equals("bodySizeFac")) //float with a  fixed range
                 {
                    field.SetValue(config, Random.Range(0f,4f));
                 }
@@ -272,15 +272,7 @@ namespace Randomizer
         /// </summary>
         private static bool isBlacklisted(string name)
         {
-            var isBlacklisted = false;
-            
-            
-            if(blacklist.Any((target => target.Equals(name, System.StringComparison.OrdinalIgnoreCase))))
-            {
-                isBlacklisted = true;
-            }
-      
-            return isBlacklisted;
+            return blacklist.Any(target => target.Equals(name, System.StringComparison.OrdinalIgnoreCase));
         }
 
 
